@@ -5,7 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using System.IO;
-using Rdys.Object;
 using UnityObjects;
 
 
@@ -84,7 +83,7 @@ namespace BelvaVik
 
                 // INTERNAL_REFERENCE and NUMBER are read after Post, once the record exists and
                 // its reference has been assigned.
-                Sonuc = "ok:#" + Convert.ToString(LogoData.DataFields.FieldByName("INTERNAL_REFERENCE").Value) + "#" + Convert.ToString(LogoData.DataFields.FieldByName("NUMBER").Value) + "#";
+                Sonuc = "ok:#" + Convert.ToString(LogoData.DataFields.FieldByName("INTERNAL_REFERENCE").Value) + "#" + Convert.ToString(LogoData.DataFields.FieldByName("NUMBER").Value);
 
                 LogCLass.Log("Post Ok returnstring", Sonuc);
 

@@ -12,7 +12,6 @@ using WebSocket4Net;
 using System.Net.NetworkInformation;
 
 using BelvaVik.Lisans;
-using BelvaVik.Global;
 
 using SolretorCryptLibrary;
 

@@ -55,9 +55,9 @@ namespace BelvaVik
                 dr["DonemNo"] = myIni.Read("Sql", "donemno");
                 dr["SolretorDatabase1"] = myIni.Read("Sql", "rstdatabase1");
                 dr["SolretorDatabase2"] = myIni.Read("Sql", "rstdatabase2");
-                dr["ObjectFlag"] = myIni.Read("Sql", "objflag");
-                dr["ObjectUser"] = myIni.Read("Sql", "objuser");
-                dr["ObjectPassword"] = myIni.Read("Sql", "objpasword");
+                dr["ObjectFlag"] = myIni.Read("obj", "objflag");
+                dr["ObjectUser"] = myIni.Read("obj", "objuser");
+                dr["ObjectPassword"] = myIni.Read("obj", "objpasword");
 
                 ds.Tables[ds.Tables.Count - 1].Rows.Add(dr);
 
