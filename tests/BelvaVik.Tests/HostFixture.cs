@@ -9,21 +9,35 @@ using Xunit;
 namespace BelvaVik.Tests
 {
     /// <summary>
-    /// Starts example/Host under Mono beside the tests' BelvaVik.dll, as the server program loads
-    /// it, and keeps Settings.ini as it was found.
+    /// Starts the SQL Server stand-in in this process with the ERP's and the side database's
+    /// tables, points Settings.ini at it, and starts example/Host under Mono beside the tests'
+    /// BelvaVik.dll, as the server program loads it. Settings.ini is put back as it was found.
     /// </summary>
     public class HostFixture : IDisposable
     {
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
         public static readonly string SettingsPath = Path.Combine(Dir, "Settings.ini");
         public readonly int Port = FreePort();
-        private readonly string settings = File.ReadAllText(SettingsPath);
+        private readonly string original = File.ReadAllText(SettingsPath);
+        private readonly string settings;
         private readonly Process host;
+        private readonly SqlServer.TdsServer sql;
+        public readonly string SqlServerAddress;
 
         public HostFixture()
         {
+            string data = Path.Combine(Path.GetTempPath(), "belvavik-tests-" + Guid.NewGuid().ToString("N"));
+            sql = new SqlServer.TdsServer(FreePort(), data);
+            sql.RunScript("LOGODB", Path.Combine(Dir, "LOGO.sql"));
+            sql.RunScript("RDYSDB", Path.Combine(Dir, "Sql", "RDYS.sql"));
+            sql.Start();
+            SqlServerAddress = "127.0.0.1," + sql.Port;
+            new inifile(SettingsPath).Write("Sql", "server", SqlServerAddress);
+            settings = File.ReadAllText(SettingsPath);
+
             ProcessStartInfo start = new ProcessStartInfo("mono", "Host.exe " + Port) { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            start.EnvironmentVariables["UNITYOBJECTS_SQL"] = "Server=" + SqlServerAddress + ";User ID=sa;Password=x";
             host = Process.Start(start);
             host.StandardOutput.ReadLine();
         }
@@ -57,10 +71,22 @@ namespace BelvaVik.Tests
             File.WriteAllText(SettingsPath, settings);
         }
 
+        /// <summary>Runs SQL straight on the named database of the stand-in and gives the first column of the first row.</summary>
+        public object Scalar(string database, string sql)
+        {
+            using (System.Data.SqlClient.SqlConnection con = new System.Data.SqlClient.SqlConnection("Server=" + SqlServerAddress + ";Database=" + database + ";User ID=sa;Password=x"))
+            using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(sql, con))
+            {
+                con.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+
         public void Dispose()
         {
-            RestoreSettings();
             try { host.Kill(); } catch (InvalidOperationException) { }
+            sql.Stop();
+            File.WriteAllText(SettingsPath, original);
         }
     }
 

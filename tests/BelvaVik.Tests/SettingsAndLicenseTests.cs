@@ -26,7 +26,7 @@ namespace BelvaVik.Tests
         public void Getsetting_gives_the_settings_in_xml_and_json_with_the_obj_section()
         {
             string xml = new MainClass().GetData("Getsetting<>#<>xml<>#<>x<>#<>");
-            Assert.Contains("<SqlServer>127.0.0.1,14330</SqlServer>", xml);
+            Assert.Contains("<SqlServer>" + host.SqlServerAddress + "</SqlServer>", xml);
             Assert.Contains("<ObjectUser>LOGO</ObjectUser>", xml);
 
             JObject json = JObject.Parse(new MainClass().GetData("Getsetting<>#<>json<>#<>x<>#<>"));
