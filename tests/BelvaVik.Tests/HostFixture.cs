@@ -22,11 +22,11 @@ namespace BelvaVik.Tests
         private readonly string settings;
         private readonly Process host;
         private readonly SqlServer.TdsServer sql;
+        private readonly string data = Path.Combine(Path.GetTempPath(), "belvavik-tests-" + Guid.NewGuid().ToString("N"));
         public readonly string SqlServerAddress;
 
         public HostFixture()
         {
-            string data = Path.Combine(Path.GetTempPath(), "belvavik-tests-" + Guid.NewGuid().ToString("N"));
             sql = new SqlServer.TdsServer(FreePort(), data);
             sql.RunScript("LOGODB", Path.Combine(Dir, "LOGO.sql"));
             sql.RunScript("RDYSDB", Path.Combine(Dir, "Sql", "RDYS.sql"));
@@ -87,6 +87,7 @@ namespace BelvaVik.Tests
             try { host.Kill(); } catch (InvalidOperationException) { }
             sql.Stop();
             File.WriteAllText(SettingsPath, original);
+            try { Directory.Delete(data, true); } catch (IOException) { }
         }
     }
 
