@@ -32,7 +32,6 @@ namespace BelvaVik
 
                 inifile myIni = new inifile(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Settings.ini");
                 for (int i = 0; i < keys.Length; i++) myIni.Write(keys[i][0], keys[i][1], values[i]);
-                GlobalClass.ReadSetting();
                 return "ok";
             }
             catch (Exception ex)

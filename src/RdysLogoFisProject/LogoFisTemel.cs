@@ -80,7 +80,7 @@ namespace RdysLogoFisProject
         /// Reads the side document's header from <paramref name="tablo"/> and its lines from
         /// tablo + "SATIR"; a document ID with no row throws.
         /// </summary>
-        protected Fis BelgeOku(string tablo, string Ref, int trcode, bool satirlar = true)
+        protected Fis BelgeOku(string tablo, string Ref, int trcode)
         {
             DataTable baslik = Oku(rcon, "SELECT * FROM " + tablo + " WHERE ID=@ID", "@ID", Ref);
             if (baslik.Rows.Count == 0) throw new InvalidOperationException(tablo + " içinde " + Ref + " numaralı fiş yok");
@@ -91,7 +91,6 @@ namespace RdysLogoFisProject
             if (baslik.Columns.Contains("HEDEFAMBAR")) fis.HedefAmbar = Convert.ToInt32(b["HEDEFAMBAR"]);
             if (baslik.Columns.Contains("CARIKODU")) fis.CariKodu = b["CARIKODU"].ToString();
             if (baslik.Columns.Contains("TOPLAM")) fis.Toplam = Sayi(b["TOPLAM"]);
-            if (!satirlar) return fis;
 
             DataTable satir = Oku(rcon, "SELECT * FROM " + tablo + "SATIR WHERE FISID=@ID ORDER BY ID", "@ID", Ref);
             foreach (DataRow s in satir.Rows)
@@ -122,11 +121,15 @@ namespace RdysLogoFisProject
 
         protected int MalzemeRef(string kod) { return KartRef(sorgufirmalı + "_ITEMS", kod); }
 
-        /// <summary>Every code of the document must stand in the ERP before anything is built.</summary>
-        protected void KodlariDenetle(Fis fis)
+        /// <summary>
+        /// The LOGICALREF of each line's item, in line order; every code must stand in the ERP
+        /// (and the client's, when the document has one) before anything is written or built.
+        /// </summary>
+        protected int[] MalzemeRefleri(Fis fis)
         {
-            foreach (FisSatiri s in fis.Satirlar) MalzemeRef(s.MalzemeKodu);
+            int[] refler = fis.Satirlar.Select(s => MalzemeRef(s.MalzemeKodu)).ToArray();
             if (fis.CariKodu != null) KartRef(sorgufirmalı + "_CLCARD", fis.CariKodu);
+            return refler;
         }
 
         /// <summary>The next free 8-digit FICHENO of that TRCODE (all of them when trcode is null).</summary>
@@ -151,7 +154,7 @@ namespace RdysLogoFisProject
         {
             if (fis.Satirlar.Count == 0) return Bos;
             string fisTablo = sorgufirmalıdonemlı + "_STFICHE";
-            KodlariDenetle(fis);
+            int[] malzemeRefleri = MalzemeRefleri(fis);
             int cariRef = fis.CariKodu == null ? 0 : KartRef(sorgufirmalı + "_CLCARD", fis.CariKodu);
             string fisNo = fis.FisNo.Equals("") ? SonrakiFisNo(fisTablo, fis.TrCode) : fis.FisNo;
             double toplam = fis.Satirlar.Sum(s => s.Tutar);
@@ -163,13 +166,13 @@ namespace RdysLogoFisProject
             int fisRef = Convert.ToInt32(Oku(con, "SELECT LOGICALREF FROM " + fisTablo + " WHERE TRCODE=@TRCODE AND FICHENO=@FICHENO",
                 "@TRCODE", fis.TrCode, "@FICHENO", fisNo).Rows[0][0]);
 
-            int satirNo = 0;
-            foreach (FisSatiri s in fis.Satirlar)
+            for (int i = 0; i < fis.Satirlar.Count; i++)
             {
+                FisSatiri s = fis.Satirlar[i];
                 Calistir(con, "INSERT INTO " + sorgufirmalıdonemlı + "_STLINE (STFICHEREF, STFICHELNNO, TRCODE, IOCODE, DATE_, STOCKREF, CLIENTREF, SOURCEINDEX, DESTINDEX, AMOUNT, PRICE, TOTAL) " +
                     "VALUES (@STFICHEREF, @STFICHELNNO, @TRCODE, @IOCODE, @DATE_, @STOCKREF, @CLIENTREF, @SOURCEINDEX, @DESTINDEX, @AMOUNT, @PRICE, @TOTAL)",
-                    "@STFICHEREF", fisRef, "@STFICHELNNO", ++satirNo, "@TRCODE", fis.TrCode, "@IOCODE", iocode, "@DATE_", fis.Tarih,
-                    "@STOCKREF", MalzemeRef(s.MalzemeKodu), "@CLIENTREF", cariRef, "@SOURCEINDEX", fis.KaynakAmbar,
+                    "@STFICHEREF", fisRef, "@STFICHELNNO", i + 1, "@TRCODE", fis.TrCode, "@IOCODE", iocode, "@DATE_", fis.Tarih,
+                    "@STOCKREF", malzemeRefleri[i], "@CLIENTREF", cariRef, "@SOURCEINDEX", fis.KaynakAmbar,
                     "@DESTINDEX", fis.HedefAmbar, "@AMOUNT", s.Miktar, "@PRICE", s.Fiyat, "@TOTAL", s.Tutar);
             }
             return new string[] { "ok", "", fisRef.ToString() };
@@ -211,7 +214,7 @@ namespace RdysLogoFisProject
             {
                 Fis fis = oku();
                 if (fis.Satirlar.Count == 0) return "";
-                KodlariDenetle(fis);
+                MalzemeRefleri(fis);
                 XElement belge = new XElement(kayit, new XAttribute("DBOP", "INS"),
                     new XElement("TYPE", fis.TrCode),
                     new XElement("NUMBER", fis.FisNo.Equals("") ? "~" : fis.FisNo),

@@ -34,7 +34,7 @@ namespace RdysLogoFisProject
         {
             StokFisiData.FisTuru tur = fazla ? StokFisiData.FisTuru.Sayım_Fazlası_Fisi : StokFisiData.FisTuru.Sayım_Eksigi_Fisi;
             Fis sayim = BelgeOku("SAYIMFIS", Ref, (int)tur);
-            Fis fark = BelgeOku("SAYIMFIS", Ref, (int)tur, false);
+            Fis fark = new Fis { TrCode = sayim.TrCode, Tarih = sayim.Tarih, KaynakAmbar = sayim.KaynakAmbar };
             foreach (var malzeme in sayim.Satirlar.GroupBy(s => s.MalzemeKodu))
             {
                 DataTable eldeki = Oku(con, "SELECT SUM(ONHAND) FROM " + sorgufirmalıdonemlıwiev + "_STINVTOT WHERE STOCKREF=@STOCKREF AND INVENNO=@INVENNO",

@@ -15,7 +15,7 @@ namespace RdysLogoFisProject
             {
                 Fis fis = BelgeOku("TALEPFIS", Ref, 0);
                 if (fis.Satirlar.Count == 0) return "";
-                KodlariDenetle(fis);
+                MalzemeRefleri(fis);
                 Logofisixml = new XElement("DEMAND_SLIPS", new XElement("DEMAND_SLIP", new XAttribute("DBOP", "INS"),
                     new XElement("NUMBER", "~"),
                     new XElement("DATE", fis.Tarih.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture)),
@@ -41,17 +41,16 @@ namespace RdysLogoFisProject
             {
                 Fis fis = BelgeOku("TALEPFIS", Ref, 0);
                 if (fis.Satirlar.Count == 0) return Bos;
-                KodlariDenetle(fis);
+                int[] malzemeRefleri = MalzemeRefleri(fis);
                 string fisTablo = sorgufirmalıdonemlı + "_DEMANDFICHE";
                 string fisNo = SonrakiFisNo(fisTablo, null);
                 Calistir(con, "INSERT INTO " + fisTablo + " (FICHENO, DATE_, SOURCEINDEX) VALUES (@FICHENO, @DATE_, @SOURCEINDEX)",
                     "@FICHENO", fisNo, "@DATE_", fis.Tarih, "@SOURCEINDEX", fis.KaynakAmbar);
                 int fisRef = Convert.ToInt32(Oku(con, "SELECT LOGICALREF FROM " + fisTablo + " WHERE FICHENO=@FICHENO", "@FICHENO", fisNo).Rows[0][0]);
-                int satirNo = 0;
-                foreach (FisSatiri s in fis.Satirlar)
+                for (int i = 0; i < fis.Satirlar.Count; i++)
                 {
                     Calistir(con, "INSERT INTO " + sorgufirmalıdonemlı + "_DEMANDLINE (DEMANDFICHEREF, LINENO_, ITEMREF, AMOUNT) VALUES (@DEMANDFICHEREF, @LINENO_, @ITEMREF, @AMOUNT)",
-                        "@DEMANDFICHEREF", fisRef, "@LINENO_", ++satirNo, "@ITEMREF", MalzemeRef(s.MalzemeKodu), "@AMOUNT", s.Miktar);
+                        "@DEMANDFICHEREF", fisRef, "@LINENO_", i + 1, "@ITEMREF", malzemeRefleri[i], "@AMOUNT", fis.Satirlar[i].Miktar);
                 }
                 return new string[] { "ok", "", fisRef.ToString() };
             }
