@@ -56,6 +56,7 @@ namespace BelvaVik
                 if (!LogoObjectConnectionresult.Equals("ok"))
                 {
                     Sonuc = "Error: " + LogoObjectConnectionresult;
+                    return (Sonuc + "###");
                 }
             }
 
@@ -69,8 +70,8 @@ namespace BelvaVik
             String XMLType = xmldocument.DocumentElement.Name;
 
 
-            // Unknown type names fall through to the default in RetunObjectType, so a misspelled
-            // name is imported as a material card rather than rejected.
+            // RetunObjectType throws on an unknown type name, so a misspelled name is rejected
+            // rather than imported as a material card.
             UnityObjects.Data LogoData = LogoObjectConnectionClass.lg1.NewDataObject(RetunObjectType(LogoDataObjectType));
 
 
@@ -139,6 +140,7 @@ namespace BelvaVik
                 if (!LogoObjectConnectionresult.Equals("ok"))
                 {
                     Sonuc = "Error: " + LogoObjectConnectionresult;
+                    return Sonuc;
                 }
             }
 
@@ -160,8 +162,7 @@ namespace BelvaVik
 
                 if (qb.OpenDirect())
                 {
-                    // Only the last row's LOGICALREF is kept. When the slip has several serial/lot
-                    // lines, only that one is checked in the next query.
+                    // Any row is enough: the next query checks every serial/lot line of the slip.
                     for (Boolean b = qb.First(); b; b = qb.Next())
                     {
                         InslotransrefVarmi = qb.QueryFields[0].Value.ToString();
@@ -173,11 +174,12 @@ namespace BelvaVik
                 // delete proceeds.
                 if (!InslotransrefVarmi.Equals(""))
                 {
-                    // Looks for serial/lot lines whose INSLTRANSREF points at the line found
-                    // above, meaning stock from this slip has already been used further on. A
+                    // Looks for serial/lot lines whose INSLTRANSREF points at any of the slip's
+                    // lines, meaning stock from this slip has already been used further on. A
                     // single row is enough to refuse the delete.
                     qb.Statement = "SELECT LOGICALREF FROM " + GlobalClass.LogoFirmaDatabase + "..LG_" + GlobalClass.FirmaNo + "_" + GlobalClass.DonemNo + "_SLTRANS " +
-                                "WHERE INSLTRANSREF='" + InslotransrefVarmi + "'";
+                                "WHERE INSLTRANSREF IN (SELECT LOGICALREF FROM " + GlobalClass.LogoFirmaDatabase + "..LG_" + GlobalClass.FirmaNo + "_" + GlobalClass.DonemNo + "_SLTRANS " +
+                                "WHERE STFICHEREF='" + int.Parse(DataLogicalref) + "')";
 
                     if (qb.OpenDirect())
                     {
@@ -236,7 +238,7 @@ namespace BelvaVik
         /// <summary>
         /// Maps the Turkish type names used by callers to the object-interface DataObjectType.
         /// Matching is exact and case-sensitive, so keys must be passed exactly as written,
-        /// including the trailing underscores and the leading "8" in some names.
+        /// including the trailing underscores in some names.
         /// </summary>
         private UnityObjects.DataObjectType RetunObjectType(String arg2)
         {
@@ -409,6 +411,7 @@ namespace BelvaVik
                     return UnityObjects.DataObjectType.doWStStdCosts;
                 case "CALISAN_STANDART_MALIYETI":
                     return UnityObjects.DataObjectType.doEmpStdCosts;
+                case "STANDART_RECETE_MALIYETI":
                 case "8STANDART_RECETE_MALIYETI":
                     return UnityObjects.DataObjectType.doStdBOMCosts;
                 case "IS_ISTASYONU_ISTISNALARI":
@@ -527,10 +530,10 @@ namespace BelvaVik
                     return UnityObjects.DataObjectType.doSalesActivity;
 
 
-                // Any name not listed here, including null or an empty string, maps to doMaterial
-                // rather than raising an error.
+                // Any name not listed here, including null or an empty string, is refused, so a
+                // write or delete never lands on material cards by mistake.
                 default:
-                    return UnityObjects.DataObjectType.doMaterial;
+                    throw new ArgumentException("Invalid data object type: " + arg2, "LogoDataObjectType");
             }
         }
 

@@ -235,8 +235,8 @@ namespace BelvaVik
                         else if (returnjson.Contains("Error:"))
                         {
 
-                            // On an object-interface error the connections stay open here; the
-                            // caller only gets the reply text.
+                            // On an object-interface error the caller only gets the reply text;
+                            // the finally at the end closes the connections.
                             return returnjson;
 
                         }
@@ -423,13 +423,14 @@ namespace BelvaVik
                         kmk.solretorSqldatabase = SolretorSqlDatabase;
                         kmk.degistirref = Ref;
                         kmk.yukleHesapla();
-                        // Dispose is skipped when yukleHesapla throws; the catch only returns the
-                        // error.
-                        kmk.Dispose();
                     }
                     catch (Exception e)
                     {
                         return "Error: Sql Bağlantı Sağlanamadı: " + e;
+                    }
+                    finally
+                    {
+                        kmk.Dispose();
                     }
 
                         if (GlobalClass.ObjectFlag.Equals("1"))
@@ -644,11 +645,14 @@ namespace BelvaVik
                         kmk.solretorSqldatabase = SolretorSqlDatabase;
                         kmk.degistirref = Ref;
                         kmk.yukleHesapla();
-                        kmk.Dispose();
                     }
                     catch (Exception e)
                     {
                         return "Error: Sql Bağlantı Sağlanamadı: " + e;
+                    }
+                    finally
+                    {
+                        kmk.Dispose();
                     }
                         if (GlobalClass.ObjectFlag.Equals("1"))
                         {
@@ -884,15 +888,17 @@ namespace BelvaVik
                     if (GlobalClass.ObjectFlag.Equals("1"))
                     {
 
-                        // Count surplus is handled first; once it posts, the method returns and
-                        // the shortage step that follows does not run.
+                        // Count surplus is handled first, then the shortage; each posted slip
+                        // keeps its own reference, LFREF for the surplus and LEREF for the
+                        // shortage.
                         string cevapef = ojekt.LogoObjectsayimfazlasiFisisle(Ref);
+                        string returnjsonef = "";
 
 
                         if (cevapef.Contains("ok:"))
                         {
                             LogoObjectClass logobje = new LogoObjectClass();
-                            string returnjsonef = logobje.LogoObjectWrite("json", "MALZEME_FISI", ojekt.Logofisixml);
+                            returnjsonef = logobje.LogoObjectWrite("json", "MALZEME_FISI", ojekt.Logofisixml);
 
                             if (returnjsonef.Contains("ok:"))
                             {
@@ -903,15 +909,6 @@ namespace BelvaVik
                                 rcmd.Parameters.AddWithValue("@LFREF", donus[1]);
                                 rcmd.Parameters.AddWithValue("@FISNO", donus[2]);
                                 rcmd.ExecuteNonQuery();
-                                try
-                                {
-                                    rcon.Close();
-                                    con.Close();
-                                }
-                                catch
-                                { }
-
-                                return "ok";
 
                             }
                             else if (returnjsonef.Contains("Error:"))
@@ -924,8 +921,7 @@ namespace BelvaVik
                         }
 
 
-                      // The shortage step runs only when the surplus step did not return "ok:", or
-                      // when its write neither succeeded nor reported "Error:".
+                      // The shortage step runs unless the surplus write reported "Error:".
                       string cevapee = ojekt.LogoObjectsayimeksigiFisisle(Ref);
 
 
@@ -939,12 +935,12 @@ namespace BelvaVik
                                 string[] donus= returnjsonee.Split('#');
 
                                 rcmd.Connection = rcon;
-                                // Parameters are reset here so @LFREF and @FISNO from an earlier
-                                // attempt are not added twice.
-                                rcmd.CommandText = "UPDATE SAYIMFIS SET DRM = '2', LFREF = @LFREF,FISNO=@FISNO WHERE ID = @ID";
+                                // Parameters are reset here so @LFREF and @FISNO from the surplus
+                                // step are not added twice.
+                                rcmd.CommandText = "UPDATE SAYIMFIS SET DRM = '2', LEREF = @LEREF,FISNO=@FISNO WHERE ID = @ID";
                                 rcmd.Parameters.Clear();
                                 rcmd.Parameters.AddWithValue("@ID", Ref);
-                                rcmd.Parameters.AddWithValue("@LFREF", donus[1]);
+                                rcmd.Parameters.AddWithValue("@LEREF", donus[1]);
                                 rcmd.Parameters.AddWithValue("@FISNO", donus[2]);
                                 rcmd.ExecuteNonQuery();
                                 try
@@ -966,6 +962,11 @@ namespace BelvaVik
                             }
                         }
 
+                        // Only the surplus was posted.
+                        if (returnjsonef.Contains("ok:"))
+                        {
+                            return "ok";
+                        }
 
 
                     }
@@ -1068,29 +1069,22 @@ namespace BelvaVik
 
                         LogoObjectClass logobje = new LogoObjectClass();
 
+                        string returnjsonLF = "";
+
                         // int.Parse throws on an empty or non-numeric value, and the outer catch
                         // then returns that error.
                         if (int.Parse(LFREF) > 0)
                         {
 
-                            string returnjsonLF = logobje.LogoObjectDelete(LFREF, "MALZEME_FISI");
+                            returnjsonLF = logobje.LogoObjectDelete(LFREF, "MALZEME_FISI");
 
                             if (returnjsonLF.Contains("ok:"))
                             {
 
                                 rcmd.Connection = rcon;
-                                // DRM goes back to 0 while the other reference may still be set.
+                                // DRM goes back to 0; the shortage slip, if any, is taken back next.
                                 rcmd.CommandText = "UPDATE SAYIMFIS SET DRM='0',LFREF='0' WHERE ID=@ID";
                                 rcmd.ExecuteNonQuery();
-                                try
-                                {
-                                    rcon.Close();
-                                    con.Close();
-                                }
-                                catch
-                                { }
-
-                                return "ok";
 
                             }
                             else if (returnjsonLF.Contains("Error:"))
@@ -1134,6 +1128,12 @@ namespace BelvaVik
 
                         }
 
+                        // Only the surplus was taken back.
+                        if (returnjsonLF.Contains("ok:"))
+                        {
+                            return "ok";
+                        }
+
                     }
                     else
                     {
@@ -1156,8 +1156,8 @@ namespace BelvaVik
                         drcmd.Close();
 
 
-                        // The surplus reversal is always attempted, even when LFREF is "0". A
-                        // success returns before the shortage reversal runs.
+                        // The surplus reversal is always attempted, even when LFREF is "0", and
+                        // the shortage reversal follows it.
                         string[] cevapLF = ojekt.Logosayimfazlasigerial(LFREF);
 
                         if (cevapLF[0].Contains("ok"))
@@ -1167,15 +1167,6 @@ namespace BelvaVik
                             rcmd.Connection = rcon;
                             rcmd.CommandText = "UPDATE SAYIMFIS SET DRM='0',LFREF='0' WHERE ID=@ID";
                             rcmd.ExecuteNonQuery();
-                            try
-                            {
-                                rcon.Close();
-                                con.Close();
-                            }
-                            catch
-                            { }
-
-                            return "ok";
                         }
                         else if (cevapLF[0].Contains("error"))
                         {
@@ -1193,8 +1184,7 @@ namespace BelvaVik
                         }
 
 
-                        // This is reached only when the surplus result held neither "ok" nor
-                        // "error".
+                        // This is reached unless the surplus reversal reported "error".
                         string[] cevapLE = ojekt.Logosayimeksigigerial(LEREF);
 
                         if (cevapLE[0].Contains("ok"))
@@ -1227,6 +1217,12 @@ namespace BelvaVik
 
                             return cevapLE[1];
 
+                        }
+
+                        // Only the surplus was taken back.
+                        if (cevapLF[0].Contains("ok"))
+                        {
+                            return "ok";
                         }
 
 
@@ -1482,9 +1478,19 @@ namespace BelvaVik
             }
             catch (Exception e)
             {
-                // Any exception, including bad Data or a failed UPDATE, comes back as text. The
-                // connections are not closed on this path.
+                // Any exception, including bad Data or a failed UPDATE, comes back as text.
                 return "Error: " + e;
+            }
+            finally
+            {
+                // Every way out closes both connections, so this instance can serve the next call.
+                try
+                {
+                    rcon.Close();
+                    con.Close();
+                }
+                catch
+                { }
             }
 
 

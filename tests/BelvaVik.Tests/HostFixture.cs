@@ -35,9 +35,9 @@ namespace BelvaVik.Tests
             new inifile(SettingsPath).Write("Sql", "server", SqlServerAddress);
             settings = File.ReadAllText(SettingsPath);
 
+            Environment.SetEnvironmentVariable("UNITYOBJECTS_SQL", "Server=" + SqlServerAddress + ";User ID=sa;Password=x");
             ProcessStartInfo start = new ProcessStartInfo("mono", "Host.exe " + Port) { WorkingDirectory = Dir, UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            start.EnvironmentVariables["UNITYOBJECTS_SQL"] = "Server=" + SqlServerAddress + ";User ID=sa;Password=x";
             host = Process.Start(start);
             host.StandardOutput.ReadLine();
         }

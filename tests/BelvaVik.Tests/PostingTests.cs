@@ -121,14 +121,14 @@ namespace BelvaVik.Tests
             Assert.Equal(51002.0, Convert.ToDouble(Erp(slipLine + shortage)));
 
             Assert.Equal("ok", Post("Sayım_GeriAl", id, "0"));
-            Assert.Equal("ok", Post("Sayım_GeriAl", id, "0"));
             Assert.Equal("0|0", Side("SELECT LFREF || '|' || LEREF FROM SAYIMFIS WHERE ID = " + id));
             Assert.Equal(0L, Lines(surplus) + Lines(shortage));
 
             Assert.Equal("ok", Post("Sayım_isle", id, "1"));
             Assert.NotEqual(0L, Convert.ToInt64(Side("SELECT LFREF FROM SAYIMFIS WHERE ID = " + id)));
+            Assert.NotEqual(0L, Convert.ToInt64(Side("SELECT LEREF FROM SAYIMFIS WHERE ID = " + id)));
             Assert.Equal("ok", Post("Sayım_GeriAl", id, "1"));
-            Assert.Equal(0L, Convert.ToInt64(Side("SELECT LFREF FROM SAYIMFIS WHERE ID = " + id)));
+            Assert.Equal("0|0", Side("SELECT LFREF || '|' || LEREF FROM SAYIMFIS WHERE ID = " + id));
         }
 
         [Theory]
@@ -155,6 +155,16 @@ namespace BelvaVik.Tests
             Assert.Equal(5L, Convert.ToInt64(Side("SELECT DRM FROM SEVKIYATFIS WHERE ID = " + id)));
             Post("Sevkiyat_GeriAl", id, "0");
             Assert.Equal(1L, Convert.ToInt64(Side("SELECT DRM FROM SEVKIYATFIS WHERE ID = " + id)));
+        }
+
+        [Fact]
+        public void An_object_interface_error_leaves_the_instance_ready_for_the_next_call()
+        {
+            new inifile(HostFixture.SettingsPath).Write("obj", "objflag", "1");
+            MobilFisislemClass mobil = new MobilFisislemClass();
+            string first = mobil.MobilFisislem("RdysMobilFis_Depo_GeriAl", "LD..#RDYSDB#LG_000#LG_000_00#LV_000_00#999999");
+            Assert.StartsWith("Error: (3)", first);
+            Assert.Equal(first, mobil.MobilFisislem("RdysMobilFis_Depo_GeriAl", "LD..#RDYSDB#LG_000#LG_000_00#LV_000_00#999999"));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Newtonsoft.Json.Linq;
@@ -62,6 +63,26 @@ namespace BelvaVik.Tests
             string broken = host.Ask("LogoobjectWrite", "json", "MALZEME_FISI", "<ITEM_SLIPS><ITEM_SLIP>");
             Assert.DoesNotContain("ok:", broken);
             Assert.Contains("XmlException", broken);
+        }
+
+        [Fact]
+        public void LogoobjectWrite_posts_nothing_when_the_object_interface_cannot_log_in()
+        {
+            string folder = Path.Combine(System.Windows.Forms.Application.StartupPath, "LogoFisleri");
+            bool made = !Directory.Exists(folder);
+            Directory.CreateDirectory(folder);
+            new inifile(HostFixture.SettingsPath).Write("Sql", "firmano", "x");
+            LogoObjectConnectionClass.lg1 = null;
+            try
+            {
+                string answer = new MainClass().GetData("LogoobjectWrite<>#<>json<>#<>MALZEME_FISI<>#<><ITEM_SLIPS><ITEM_SLIP><TYPE>25</TYPE></ITEM_SLIP></ITEM_SLIPS>");
+                Assert.StartsWith("Error: System.FormatException", answer);
+                Assert.EndsWith("###", answer);
+            }
+            finally
+            {
+                if (made) Directory.Delete(folder, true);
+            }
         }
 
         [Fact]

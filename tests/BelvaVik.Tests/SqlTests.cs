@@ -64,6 +64,7 @@ namespace BelvaVik.Tests
             string used = host.Ask("LogoobjectWrite", "json", "MALZEME_FISI", xml).Split('#')[1];
             host.Scalar("LOGODB", "INSERT INTO LG_125_01_SLTRANS (STFICHEREF, INSLTRANSREF) VALUES (" + used + ", 0)");
             host.Scalar("LOGODB", "INSERT INTO LG_125_01_SLTRANS (STFICHEREF, INSLTRANSREF) SELECT 0, MAX(LOGICALREF) FROM LG_125_01_SLTRANS");
+            host.Scalar("LOGODB", "INSERT INTO LG_125_01_SLTRANS (STFICHEREF, INSLTRANSREF) VALUES (" + used + ", 0)");
             Assert.Equal("Error: Fişte Sevk Edilmiş Seri/Lot ve Stok Yeri Bilgisi Olan Malzemeler var.",
                 host.Ask("LogoobjectDelete", "json", "MALZEME_FISI", used));
         }
