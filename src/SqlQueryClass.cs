@@ -61,7 +61,18 @@ namespace BelvaVik
                         myqr = Regex.Replace(myqr, "_000_", "_" + GlobalClass.FirmaNo + "_", RegexOptions.IgnoreCase);
                         myqr = Regex.Replace(myqr, "_00_", "_" + GlobalClass.DonemNo + "_", RegexOptions.IgnoreCase);
 
-                        File.WriteAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\SqlQuery.txt", myqr);
+                        // The copy of the query is only kept for reading; a folder that can't be
+                        // written, or another call writing it at the same time, must not stop the query.
+                        try
+                        {
+                            File.WriteAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\SqlQuery.txt", myqr);
+                        }
+                        catch (IOException)
+                        {
+                        }
+                        catch (UnauthorizedAccessException)
+                        {
+                        }
 
 
                         SqlDataAdapter myAdapter = new SqlDataAdapter(myqr, mycon);
@@ -84,61 +95,10 @@ namespace BelvaVik
                         else if (DataType.Equals("json"))
                         {
                             XDocument doc = XDocument.Parse(myTablo.GetXml());
+                            // Each table is an array even when it has one row.
+                            XNamespace json = "http://james.newtonking.com/projects/json";
+                            foreach (XElement satir in doc.Root.Elements()) satir.SetAttributeValue(json + "Array", "true");
                             string jsonText = JsonConvert.SerializeXNode(doc);
-
-                            jsonText = jsonText.Replace("{\"Table\":{", "{\"Table\":[{");
-                            jsonText = jsonText.Replace("{\"Table1\":{", "{\"Table1\":[{");
-                            jsonText = jsonText.Replace("{\"Table2\":{", "{\"Table2\":[{");
-                            jsonText = jsonText.Replace("{\"Table3\":{", "{\"Table3\":[{");
-                            jsonText = jsonText.Replace("{\"Table4\":{", "{\"Table4\":[{");
-                            jsonText = jsonText.Replace("{\"Table5\":{", "{\"Table5\":[{");
-                            jsonText = jsonText.Replace("{\"Table6\":{", "{\"Table6\":[{");
-                            jsonText = jsonText.Replace("{\"Table7\":{", "{\"Table7\":[{");
-                            jsonText = jsonText.Replace("{\"Table8\":{", "{\"Table8\":[{");
-                            jsonText = jsonText.Replace("{\"Table9\":{", "{\"Table9\":[{");
-                            jsonText = jsonText.Replace("{\"Table10\":{", "{\"Table10\":[{");
-                            jsonText = jsonText.Replace("{\"Table11\":{", "{\"Table11\":[{");
-                            jsonText = jsonText.Replace("{\"Table12\":{", "{\"Table12\":[{");
-                            jsonText = jsonText.Replace("{\"Table13\":{", "{\"Table13\":[{");
-                            jsonText = jsonText.Replace("{\"Table14\":{", "{\"Table14\":[{");
-                            jsonText = jsonText.Replace("{\"Table15\":{", "{\"Table15\":[{");
-                            jsonText = jsonText.Replace("}}}", "}]}}");
-
-
-                            jsonText = jsonText.Replace(",\"Table\":{", ",\"Table\":[{");
-                            jsonText = jsonText.Replace(",\"Table1\":{", ",\"Table1\":[{");
-                            jsonText = jsonText.Replace(",\"Table2\":{", ",\"Table2\":[{");
-                            jsonText = jsonText.Replace(",\"Table3\":{", ",\"Table3\":[{");
-                            jsonText = jsonText.Replace(",\"Table4\":{", ",\"Table4\":[{");
-                            jsonText = jsonText.Replace(",\"Table5\":{", ",\"Table5\":[{");
-                            jsonText = jsonText.Replace(",\"Table6\":{", ",\"Table6\":[{");
-                            jsonText = jsonText.Replace(",\"Table7\":{", ",\"Table7\":[{");
-                            jsonText = jsonText.Replace(",\"Table8\":{", ",\"Table8\":[{");
-                            jsonText = jsonText.Replace(",\"Table9\":{", ",\"Table9\":[{");
-                            jsonText = jsonText.Replace(",\"Table10\":{", ",\"Table10\":[{");
-                            jsonText = jsonText.Replace(",\"Table11\":{", ",\"Table11\":[{");
-                            jsonText = jsonText.Replace(",\"Table12\":{", ",\"Table12\":[{");
-                            jsonText = jsonText.Replace(",\"Table13\":{", ",\"Table13\":[{");
-                            jsonText = jsonText.Replace(",\"Table14\":{", ",\"Table14\":[{");
-                            jsonText = jsonText.Replace(",\"Table15\":{", ",\"Table15\":[{");
-
-                            jsonText = jsonText.Replace("},\"Table1\":[", "}],\"Table1\":[");
-                            jsonText = jsonText.Replace("},\"Table2\":[", "}],\"Table2\":[");
-                            jsonText = jsonText.Replace("},\"Table3\":[", "}],\"Table3\":[");
-                            jsonText = jsonText.Replace("},\"Table4\":[", "}],\"Table4\":[");
-                            jsonText = jsonText.Replace("},\"Table5\":[", "}],\"Table5\":[");
-                            jsonText = jsonText.Replace("},\"Table6\":[", "}],\"Table6\":[");
-                            jsonText = jsonText.Replace("},\"Table7\":[", "}],\"Table7\":[");
-                            jsonText = jsonText.Replace("},\"Table8\":[", "}],\"Table8\":[");
-                            jsonText = jsonText.Replace("},\"Table9\":[", "}],\"Table9\":[");
-                            jsonText = jsonText.Replace("},\"Table10\":[", "}],\"Table10\":[");
-                            jsonText = jsonText.Replace("},\"Table11\":[", "}],\"Table11\":[");
-                            jsonText = jsonText.Replace("},\"Table12\":[", "}],\"Table12\":[");
-                            jsonText = jsonText.Replace("},\"Table13\":[", "}],\"Table13\":[");
-                            jsonText = jsonText.Replace("},\"Table14\":[", "}],\"Table14\":[");
-                            jsonText = jsonText.Replace("},\"Table15\":[", "}],\"Table15\":[");
-
-
 
                             try
                             {

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -32,6 +33,16 @@ namespace BelvaVik.Tests
             JObject json = JObject.Parse(Query("json", "SELECT TOP 1 CODE FROM LFD..LG_000_CLCARD ORDER BY CODE DESC; SELECT COUNT(*) AS N FROM LFD..LG_000_00_STFICHE"));
             Assert.Equal("C2", (string)json["DATA"]["Table"][0]["CODE"]);
             Assert.Equal("0", (string)json["DATA"]["Table1"][0]["N"]);
+        }
+
+        [Fact]
+        public void Sqlquery_answers_while_another_call_writes_the_query_copy()
+        {
+            string copy = Path.Combine(Path.GetDirectoryName(typeof(MainClass).Assembly.Location), "SqlQuery.txt");
+            using (new FileStream(copy, FileMode.Create, FileAccess.Write, FileShare.None))
+            {
+                Assert.Equal("{\"DATA\":{\"Table\":[{\"N\":\"1\"}]}}", Query("json", "SELECT 1 AS N"));
+            }
         }
 
         [Fact]
