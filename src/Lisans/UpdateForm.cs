@@ -44,6 +44,8 @@ namespace BelvaVik.Lisans
         }
         void client_DownloadCompleted(object sender, AsyncCompletedEventArgs e)
         {
+                // A failed download leaves no update.exe behind, so GEtUpdate answers "no".
+                if (e.Error != null || e.Cancelled) File.Delete(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath) + "\\update.exe");
                 this.Close();
         }
 

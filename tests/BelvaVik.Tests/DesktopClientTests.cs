@@ -91,6 +91,9 @@ namespace BelvaVik.Tests
                 context.Response.ContentLength64 = update.Length;
                 context.Response.OutputStream.Write(update, 0, update.Length);
                 context.Response.Close();
+                context = web.GetContext();
+                context.Response.StatusCode = 404;
+                context.Response.Close();
             }) { IsBackground = true }.Start();
             string apiurl = GlobalClass.apiurl_value;
             try
@@ -106,6 +109,9 @@ namespace BelvaVik.Tests
                 Assert.Equal("ok", client.GEtUpdate());
                 Assert.Equal("/SETUP_UPDATE/1/2.1/UPDATE/update.exe", asked);
                 Assert.Equal(update.Length, new FileInfo(target).Length);
+
+                Assert.Equal("no", client.GEtUpdate());
+                Assert.False(File.Exists(target));
             }
             finally
             {
