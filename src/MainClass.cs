@@ -23,8 +23,6 @@ namespace BelvaVik
         {
             LogCLass objLog = new LogCLass();
 
-            string value1 = value;
-
             string[] myValue1Split = value.Split(new string[] { "<>#<>" }, StringSplitOptions.None);
             try
             {
@@ -38,12 +36,12 @@ namespace BelvaVik
                 objLog.Log("LogoFisturu", datatype3);
                 objLog.Log("Data", datatype4);
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.License.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.License.ToString().ToLower()))
                 {
                     try
                     {
                         BelvaVik.Lisans.LisansClass objLisansClass = new BelvaVik.Lisans.LisansClass();
-                        return objLisansClass.GetLisans(datatype2.ToString(),datatype4);
+                        return objLisansClass.GetLisans(datatype2,datatype4);
 
                     }
                     catch (Exception ex)
@@ -53,13 +51,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.Getsetting.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.Getsetting.ToString().ToLower()))
                 {
                     try
                     {
                         SettingClass objSettingClass = new SettingClass();
 
-                        return objSettingClass.GetSetting(datatype2.ToString());
+                        return objSettingClass.GetSetting(datatype2);
 
                     }
                     catch (Exception ex)
@@ -69,13 +67,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.Sqlquery.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.Sqlquery.ToString().ToLower()))
                 {
                     try
                     {
                         SqlQueryClass objSqlQueryClass = new SqlQueryClass();
 
-                        return objSqlQueryClass.SqlQuery(datatype2.ToString(), datatype4);
+                        return objSqlQueryClass.SqlQuery(datatype2, datatype4);
 
                     }
                     catch (Exception ex)
@@ -85,13 +83,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.LogoobjectWrite.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.LogoobjectWrite.ToString().ToLower()))
                 {
                     try
                     {
                         LogoObjectClass objLogoObject = new LogoObjectClass();
 
-                        return objLogoObject.LogoObjectWrite(datatype2.ToString(),datatype3.ToString(), datatype4);
+                        return objLogoObject.LogoObjectWrite(datatype2,datatype3, datatype4);
 
                     }
                     catch (Exception ex)
@@ -102,13 +100,13 @@ namespace BelvaVik
                 }
 
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.LogoobjectDelete.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.LogoobjectDelete.ToString().ToLower()))
                 {
                     try
                     {
                         LogoObjectClass objLogoObject = new LogoObjectClass();
 
-                        return objLogoObject.LogoObjectDelete(datatype4, datatype3.ToString());
+                        return objLogoObject.LogoObjectDelete(datatype4, datatype3);
 
                     }
                     catch (Exception ex)
@@ -119,7 +117,7 @@ namespace BelvaVik
                 }
 
                 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.SetDatabase.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.SetDatabase.ToString().ToLower()))
                 {
                     try
                     {
@@ -135,12 +133,12 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().ToString().Equals(Islemler.IslemTuru.GetDatabase.ToString().ToLower()))
+                if (datatype1.ToLower().Equals(Islemler.IslemTuru.GetDatabase.ToString().ToLower()))
                 {
                     try
                     {
                         DatabaseGetSetCLass objDatabaseGetSetCLass = new DatabaseGetSetCLass();
-                        return objDatabaseGetSetCLass.ReadDatabase(datatype2.ToString(), datatype4);
+                        return objDatabaseGetSetCLass.ReadDatabase(datatype2, datatype4);
 
                     }
                     catch (Exception ex)
@@ -152,18 +150,15 @@ namespace BelvaVik
 
 
                 /***************Rdys Version 2 - Api Mobil İşlemler***********************/
-                if (datatype1.ToLower().ToString().Contains("RdysMobilFis_".ToLower()))
+                if (datatype1.ToLower().Contains("RdysMobilFis_".ToLower()))
                 {
-                    System.IO.File.AppendAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\GetData.txt", "RdysMobilFis_: " + datatype1.ToString() + Environment.NewLine);
+                    System.IO.File.AppendAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\GetData.txt", "RdysMobilFis_: " + datatype1 + Environment.NewLine);
 
                     try
                     {
                         MobilFisislemClass objMobilFisislemClass = new MobilFisislemClass();
 
-                        string mydonenValue = objMobilFisislemClass.MobilFisislem(datatype1.ToString(), datatype4);
-
-                        
-                        return mydonenValue;
+                        return objMobilFisislemClass.MobilFisislem(datatype1, datatype4);
 
                     }
                     catch (Exception ex)
