@@ -23,25 +23,25 @@ namespace BelvaVik
         {
             LogCLass objLog = new LogCLass();
 
-            string[] myValue1Split = value.Split(new string[] { "<>#<>" }, StringSplitOptions.None);
+            string[] myValueSplit = value.Split(new string[] { "<>#<>" }, StringSplitOptions.None);
             try
             {
-                string datatype1 = myValue1Split[0];
-                string datatype2 = myValue1Split[1];
-                string datatype3 = myValue1Split[2];
-                string datatype4 = myValue1Split[3];
+                string IslemTuru = myValueSplit[0];
+                string IslemDataTuru = myValueSplit[1];
+                string LogoFisturu = myValueSplit[2];
+                string Data = myValueSplit[3];
 
-                objLog.Log("IslemTuru", datatype1);
-                objLog.Log("IslemDataTuru", datatype2);
-                objLog.Log("LogoFisturu", datatype3);
-                objLog.Log("Data", datatype4);
+                objLog.Log("IslemTuru", IslemTuru);
+                objLog.Log("IslemDataTuru", IslemDataTuru);
+                objLog.Log("LogoFisturu", LogoFisturu);
+                objLog.Log("Data", Data);
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.License.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.License.ToString().ToLower()))
                 {
                     try
                     {
                         BelvaVik.Lisans.LisansClass objLisansClass = new BelvaVik.Lisans.LisansClass();
-                        return objLisansClass.GetLisans(datatype2,datatype4);
+                        return objLisansClass.GetLisans(IslemDataTuru,Data);
 
                     }
                     catch (Exception ex)
@@ -51,13 +51,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.Getsetting.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.Getsetting.ToString().ToLower()))
                 {
                     try
                     {
                         SettingClass objSettingClass = new SettingClass();
 
-                        return objSettingClass.GetSetting(datatype2);
+                        return objSettingClass.GetSetting(IslemDataTuru);
 
                     }
                     catch (Exception ex)
@@ -67,13 +67,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.Sqlquery.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.Sqlquery.ToString().ToLower()))
                 {
                     try
                     {
                         SqlQueryClass objSqlQueryClass = new SqlQueryClass();
 
-                        return objSqlQueryClass.SqlQuery(datatype2, datatype4);
+                        return objSqlQueryClass.SqlQuery(IslemDataTuru, Data);
 
                     }
                     catch (Exception ex)
@@ -83,13 +83,13 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.LogoobjectWrite.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.LogoobjectWrite.ToString().ToLower()))
                 {
                     try
                     {
                         LogoObjectClass objLogoObject = new LogoObjectClass();
 
-                        return objLogoObject.LogoObjectWrite(datatype2,datatype3, datatype4);
+                        return objLogoObject.LogoObjectWrite(IslemDataTuru,LogoFisturu, Data);
 
                     }
                     catch (Exception ex)
@@ -100,13 +100,13 @@ namespace BelvaVik
                 }
 
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.LogoobjectDelete.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.LogoobjectDelete.ToString().ToLower()))
                 {
                     try
                     {
                         LogoObjectClass objLogoObject = new LogoObjectClass();
 
-                        return objLogoObject.LogoObjectDelete(datatype4, datatype3);
+                        return objLogoObject.LogoObjectDelete(Data, LogoFisturu);
 
                     }
                     catch (Exception ex)
@@ -117,13 +117,13 @@ namespace BelvaVik
                 }
 
                 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.SetDatabase.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.SetDatabase.ToString().ToLower()))
                 {
                     try
                     {
                         DatabaseGetSetCLass objDatabaseGetSetCLass = new DatabaseGetSetCLass();
 
-                        return objDatabaseGetSetCLass.WriteDatabase(datatype4);
+                        return objDatabaseGetSetCLass.WriteDatabase(Data);
 
                     }
                     catch (Exception ex)
@@ -133,12 +133,12 @@ namespace BelvaVik
                     }
                 }
 
-                if (datatype1.ToLower().Equals(Islemler.IslemTuru.GetDatabase.ToString().ToLower()))
+                if (IslemTuru.ToLower().Equals(Islemler.IslemTuru.GetDatabase.ToString().ToLower()))
                 {
                     try
                     {
                         DatabaseGetSetCLass objDatabaseGetSetCLass = new DatabaseGetSetCLass();
-                        return objDatabaseGetSetCLass.ReadDatabase(datatype2, datatype4);
+                        return objDatabaseGetSetCLass.ReadDatabase(IslemDataTuru, Data);
 
                     }
                     catch (Exception ex)
@@ -150,15 +150,15 @@ namespace BelvaVik
 
 
                 /***************Rdys Version 2 - Api Mobil İşlemler***********************/
-                if (datatype1.ToLower().Contains("RdysMobilFis_".ToLower()))
+                if (IslemTuru.ToLower().Contains("RdysMobilFis_".ToLower()))
                 {
-                    System.IO.File.AppendAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\GetData.txt", "RdysMobilFis_: " + datatype1 + Environment.NewLine);
+                    System.IO.File.AppendAllText(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\Log\\GetData.txt", "RdysMobilFis_: " + IslemTuru + Environment.NewLine);
 
                     try
                     {
                         MobilFisislemClass objMobilFisislemClass = new MobilFisislemClass();
 
-                        return objMobilFisislemClass.MobilFisislem(datatype1, datatype4);
+                        return objMobilFisislemClass.MobilFisislem(IslemTuru, Data);
 
                     }
                     catch (Exception ex)
