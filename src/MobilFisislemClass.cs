@@ -191,7 +191,7 @@ namespace BelvaVik
                 // statements all depend on this one @ID.
                 rcmd.Parameters.AddWithValue("@ID", Ref);
 
-                if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Depo_isle".ToLower().ToString()))
+                if (IslemTuru.ToLower().Equals("RdysMobilFis_Depo_isle".ToLower()))
                 {
 
                     // ObjectFlag "1" selects the object interface; any other value selects direct
@@ -289,7 +289,7 @@ namespace BelvaVik
 
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Depo_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Depo_GeriAl".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
@@ -405,7 +405,7 @@ namespace BelvaVik
 
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_MaiGiris_isle".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_MaiGiris_isle".ToLower()))
                 {
 
                     // Before posting a goods receipt, the KMK calculation step runs against the
@@ -516,7 +516,7 @@ namespace BelvaVik
                         }
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_MaiGiris_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_MaiGiris_GeriAl".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
@@ -626,7 +626,7 @@ namespace BelvaVik
 
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_MalCikis_isle".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_MalCikis_isle".ToLower()))
                 {
 
 
@@ -751,7 +751,7 @@ namespace BelvaVik
                         }
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_MalCikis_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_MalCikis_GeriAl".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
@@ -863,7 +863,7 @@ namespace BelvaVik
 
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Sevkiyat_isle".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Sevkiyat_isle".ToLower()))
                 {
 
                     // Shipments change only the side-table status (5 posts, 1 reverts); the ERP is
@@ -874,7 +874,7 @@ namespace BelvaVik
 
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Sevkiyat_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Sevkiyat_GeriAl".ToLower()))
                 {
 
                         rcmd.Connection = rcon;
@@ -882,7 +882,7 @@ namespace BelvaVik
                         rcmd.ExecuteNonQuery();
 
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Sayım_isle".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Sayım_isle".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
@@ -1044,7 +1044,7 @@ namespace BelvaVik
 
                     }
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Sayım_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Sayım_GeriAl".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
@@ -1231,7 +1231,7 @@ namespace BelvaVik
 
                 }
                
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Talep_isle".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Talep_isle".ToLower()))
                 {
 
                     Talep_Fisi_LogoObject_isle_Class talep = new Talep_Fisi_LogoObject_isle_Class();
@@ -1350,7 +1350,7 @@ namespace BelvaVik
 
                     }
                 }
-                else if (IslemTuru.ToLower().ToString().Equals("RdysMobilFis_Talep_GeriAl".ToLower().ToString()))
+                else if (IslemTuru.ToLower().Equals("RdysMobilFis_Talep_GeriAl".ToLower()))
                 {
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
