@@ -632,19 +632,19 @@ namespace BelvaVik
 
                     // Goods issues run the KMC calculation step first, the same way receipts run
                     // KMK.
-                    KMC_Hesaplama_Class kmk = new KMC_Hesaplama_Class();
+                    KMC_Hesaplama_Class kmc = new KMC_Hesaplama_Class();
 
                     try
                     {
-                        kmk.con = con;
-                        kmk.rcon = rcon;
-                        kmk.sorgufirmalı = sorgufirmalı;
-                        kmk.sorgufirmalıdonemlı = sorgufirmalıdonemlı;
-                        kmk.sorgufirmalıdonemlıwiev = sorgufirmalıdonemlıwiev;
-                        kmk.Sqldatabase = LogoSqlDatabase;
-                        kmk.solretorSqldatabase = SolretorSqlDatabase;
-                        kmk.degistirref = Ref;
-                        kmk.yukleHesapla();
+                        kmc.con = con;
+                        kmc.rcon = rcon;
+                        kmc.sorgufirmalı = sorgufirmalı;
+                        kmc.sorgufirmalıdonemlı = sorgufirmalıdonemlı;
+                        kmc.sorgufirmalıdonemlıwiev = sorgufirmalıdonemlıwiev;
+                        kmc.Sqldatabase = LogoSqlDatabase;
+                        kmc.solretorSqldatabase = SolretorSqlDatabase;
+                        kmc.degistirref = Ref;
+                        kmc.yukleHesapla();
                     }
                     catch (Exception e)
                     {
@@ -652,7 +652,7 @@ namespace BelvaVik
                     }
                     finally
                     {
-                        kmk.Dispose();
+                        kmc.Dispose();
                     }
                         if (GlobalClass.ObjectFlag.Equals("1"))
                         {
