@@ -1248,9 +1248,7 @@ namespace BelvaVik
 
                     if (GlobalClass.ObjectFlag.Equals("1"))
                     {
-                        string cevap = "";
-
-                        cevap = talep.LogoObjectFisisle(Ref);
+                        talep.LogoObjectFisisle(Ref);
 
                         string fisist=talep.Logofisixml;
 
