@@ -39,8 +39,6 @@ namespace BelvaVik
             // Encoding.Default is the machine's ANSI code page, not UTF-8.
             File.WriteAllText(LogoFisiPath, XmlData, System.Text.Encoding.Default);
 
-            LogoDataObjectType LogoDataObjectTypeClass = new LogoDataObjectType();
-
             String Sonuc = "";
 
             // Settings are reloaded on every call, so changes take effect without a restart.
@@ -124,9 +122,6 @@ namespace BelvaVik
         /// </summary>
         public String LogoObjectDelete(String DataLogicalref, String LogoDataObjectType)
         {
-
-            // This instance is never read. The mapping is done by RetunObjectType.
-            LogoDataObjectType LogoDataObjectTypeClass = new LogoDataObjectType();
 
             String Sonuc = "";
 
