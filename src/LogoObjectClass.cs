@@ -235,9 +235,9 @@ namespace BelvaVik
         /// Matching is exact and case-sensitive, so keys must be passed exactly as written,
         /// including the trailing underscores in some names.
         /// </summary>
-        private UnityObjects.DataObjectType RetunObjectType(String arg2)
+        private UnityObjects.DataObjectType RetunObjectType(String LogoDataObjectType)
         {
-            switch (arg2)
+            switch (LogoDataObjectType)
             {
                 case "MALZEME":
                     return UnityObjects.DataObjectType.doMaterial;
@@ -528,7 +528,7 @@ namespace BelvaVik
                 // Any name not listed here, including null or an empty string, is refused, so a
                 // write or delete never lands on material cards by mistake.
                 default:
-                    throw new ArgumentException("Invalid data object type: " + arg2, "LogoDataObjectType");
+                    throw new ArgumentException("Invalid data object type: " + LogoDataObjectType, "LogoDataObjectType");
             }
         }
 
