@@ -1,9 +1,5 @@
-#region
-
 using System;
 using UnityObjects;
-
-#endregion
 
 namespace BelvaVik
 {
