@@ -736,318 +736,318 @@ namespace BelvaVik
         /// unrecognised value by the result alone. If that difference matters, the caller has to
         /// check the input first.
         /// </summary>
-        public DataObjectType LgDataObjectType(string arg2)
+        public DataObjectType LgDataObjectType(string code)
         {
             // string.Equals with a string argument compares ordinal and exact. Leading zeros,
             // surrounding spaces, a plus sign or full-width digits will not match. For example,
             // "05", " 5" and "+5" all miss this code and end up as doMaterial. Trim or normalise
             // stored values before calling if they may carry such text. The whole chain works the
             // same way, so this rule applies to every check below.
-            if (arg2.Equals("0"))
+            if (code.Equals("0"))
                 return DataObjectType.doMaterial;
             // The checks run top to bottom, and the first match returns. Each code string appears
             // exactly once, so reordering these branches does not change any result. It only
             // changes how many comparisons run before a match. A code near the end, such as "140",
             // makes about 141 string comparisons.
-            if (arg2.Equals("1"))
+            if (code.Equals("1"))
                 return DataObjectType.doMaterialSlip;
-            if (arg2.Equals("2"))
+            if (code.Equals("2"))
                 return DataObjectType.doPurchService;
-            if (arg2.Equals("3"))
+            if (code.Equals("3"))
                 return DataObjectType.doSalesOrderSlip;
-            if (arg2.Equals("4"))
+            if (code.Equals("4"))
                 return DataObjectType.doPurchOrderSlip;
-            if (arg2.Equals("5"))
+            if (code.Equals("5"))
                 return DataObjectType.doPurchDisc;
-            if (arg2.Equals("6"))
+            if (code.Equals("6"))
                 return DataObjectType.doPurchExpn;
-            if (arg2.Equals("7"))
+            if (code.Equals("7"))
                 return DataObjectType.doSalesDisc;
-            if (arg2.Equals("8"))
+            if (code.Equals("8"))
                 return DataObjectType.doSalesExpn;
-            if (arg2.Equals("9"))
+            if (code.Equals("9"))
                 return DataObjectType.doPurchProm;
             // From here on the codes have two or more digits. Because matching is exact, "10" is
             // never caught by the "1" check above. That check compares whole strings, not
             // prefixes.
-            if (arg2.Equals("10"))
+            if (code.Equals("10"))
                 return DataObjectType.doSalesProm;
-            if (arg2.Equals("11"))
+            if (code.Equals("11"))
                 return DataObjectType.doPurchPriceItem;
-            if (arg2.Equals("12"))
+            if (code.Equals("12"))
                 return DataObjectType.doPurchPriceService;
-            if (arg2.Equals("13"))
+            if (code.Equals("13"))
                 return DataObjectType.doSalesPriceItem;
-            if (arg2.Equals("14"))
+            if (code.Equals("14"))
                 return DataObjectType.doSalesPriceService;
             // Code 15 pairs with the enum member Satıcı_Cari_Bağlatısı. Code 65 pairs with the
             // similarly named Satıcı_Cari_Bağlantısı_Satış_Yönetimi_Flag_Açıkken and returns
             // doSalesmanCust, not doSalesmanCl. The two must not be swapped when editing.
-            if (arg2.Equals("15"))
+            if (code.Equals("15"))
                 return DataObjectType.doSalesmanCl;
-            if (arg2.Equals("16"))
+            if (code.Equals("16"))
                 return DataObjectType.doPurchDispatch;
-            if (arg2.Equals("17"))
+            if (code.Equals("17"))
                 return DataObjectType.doSalesDispatch;
-            if (arg2.Equals("18"))
+            if (code.Equals("18"))
                 return DataObjectType.doPurchInvoice;
-            if (arg2.Equals("19"))
+            if (code.Equals("19"))
                 return DataObjectType.doSalesInvoice;
-            if (arg2.Equals("20"))
+            if (code.Equals("20"))
                 return DataObjectType.doTransCqPn;
-            if (arg2.Equals("21"))
+            if (code.Equals("21"))
                 return DataObjectType.doCQPnRoll;
-            if (arg2.Equals("22"))
+            if (code.Equals("22"))
                 return DataObjectType.doBank;
-            if (arg2.Equals("23"))
+            if (code.Equals("23"))
                 return DataObjectType.doBankAccount;
-            if (arg2.Equals("24"))
+            if (code.Equals("24"))
                 return DataObjectType.doBankVoucher;
-            if (arg2.Equals("25"))
+            if (code.Equals("25"))
                 return DataObjectType.doGLAccount;
-            if (arg2.Equals("26"))
+            if (code.Equals("26"))
                 return DataObjectType.doGLVoucher;
-            if (arg2.Equals("27"))
+            if (code.Equals("27"))
                 return DataObjectType.doOverheadPoolAcc;
-            if (arg2.Equals("28"))
+            if (code.Equals("28"))
                 return DataObjectType.doSafeDeposit;
-            if (arg2.Equals("29"))
+            if (code.Equals("29"))
                 return DataObjectType.doSafeDepositTrans;
-            if (arg2.Equals("30"))
+            if (code.Equals("30"))
                 return DataObjectType.doAccountsRP;
-            if (arg2.Equals("31"))
+            if (code.Equals("31"))
                 return DataObjectType.doARAPVoucher;
-            if (arg2.Equals("32"))
+            if (code.Equals("32"))
                 return DataObjectType.doPayPlan;
-            if (arg2.Equals("33"))
+            if (code.Equals("33"))
                 return DataObjectType.doUnitSet;
-            if (arg2.Equals("34"))
+            if (code.Equals("34"))
                 return DataObjectType.doArpShipLic;
-            if (arg2.Equals("35"))
+            if (code.Equals("35"))
                 return DataObjectType.doFARegistry;
-            if (arg2.Equals("36"))
+            if (code.Equals("36"))
                 return DataObjectType.doItemLangExt;
-            if (arg2.Equals("37"))
+            if (code.Equals("37"))
                 return DataObjectType.doARAPLangExt;
-            if (arg2.Equals("38"))
+            if (code.Equals("38"))
                 return DataObjectType.doBankLangExt;
-            if (arg2.Equals("39"))
+            if (code.Equals("39"))
                 return DataObjectType.doGLACLangExt;
-            if (arg2.Equals("40"))
+            if (code.Equals("40"))
                 return DataObjectType.doCustLangExt;
             // Code 41 matches the enum member Alternatifler_, whose name ends with an underscore.
             // Its position, not its spelling, is what ties it to this code.
-            if (arg2.Equals("41"))
+            if (code.Equals("41"))
                 return DataObjectType.doItemAlters;
-            if (arg2.Equals("42"))
+            if (code.Equals("42"))
                 return DataObjectType.doItemBOM;
-            if (arg2.Equals("43"))
+            if (code.Equals("43"))
                 return DataObjectType.doSerialLot;
-            if (arg2.Equals("44"))
+            if (code.Equals("44"))
                 return DataObjectType.doItChCodes;
-            if (arg2.Equals("45"))
+            if (code.Equals("45"))
                 return DataObjectType.doWstChars;
-            if (arg2.Equals("46"))
+            if (code.Equals("46"))
                 return DataObjectType.doWorkStat;
-            if (arg2.Equals("47"))
+            if (code.Equals("47"))
                 return DataObjectType.doWstGroup;
-            if (arg2.Equals("48"))
+            if (code.Equals("48"))
                 return DataObjectType.doEmployee;
-            if (arg2.Equals("49"))
+            if (code.Equals("49"))
                 return DataObjectType.doEmpGroup;
-            if (arg2.Equals("50"))
+            if (code.Equals("50"))
                 return DataObjectType.doWrStCost;
-            if (arg2.Equals("51"))
+            if (code.Equals("51"))
                 return DataObjectType.doEmplCost;
-            if (arg2.Equals("52"))
+            if (code.Equals("52"))
                 return DataObjectType.doShifts;
-            if (arg2.Equals("53"))
+            if (code.Equals("53"))
                 return DataObjectType.doShiftAsg;
-            if (arg2.Equals("54"))
+            if (code.Equals("54"))
                 return DataObjectType.doBOM;
-            if (arg2.Equals("55"))
+            if (code.Equals("55"))
                 return DataObjectType.doOperation;
-            if (arg2.Equals("56"))
+            if (code.Equals("56"))
                 return DataObjectType.doRouting;
-            if (arg2.Equals("57"))
+            if (code.Equals("57"))
                 return DataObjectType.doPrdParams;
-            if (arg2.Equals("58"))
+            if (code.Equals("58"))
                 return DataObjectType.doQCCSet;
-            if (arg2.Equals("59"))
+            if (code.Equals("59"))
                 return DataObjectType.doDelCodes;
-            if (arg2.Equals("60"))
+            if (code.Equals("60"))
                 return DataObjectType.doGrpCodes;
-            if (arg2.Equals("61"))
+            if (code.Equals("61"))
                 return DataObjectType.doPosCodes;
-            if (arg2.Equals("62"))
+            if (code.Equals("62"))
                 return DataObjectType.doPPGCodes;
-            if (arg2.Equals("63"))
+            if (code.Equals("63"))
                 return DataObjectType.doSpeCodes;
-            if (arg2.Equals("64"))
+            if (code.Equals("64"))
                 return DataObjectType.doCypCodes;
-            if (arg2.Equals("65"))
+            if (code.Equals("65"))
                 return DataObjectType.doSalesmanCust;
-            if (arg2.Equals("66"))
+            if (code.Equals("66"))
                 return DataObjectType.doSlsRoute;
-            if (arg2.Equals("67"))
+            if (code.Equals("67"))
                 return DataObjectType.doSlsTarget;
-            if (arg2.Equals("68"))
+            if (code.Equals("68"))
                 return DataObjectType.doPrCampaign;
-            if (arg2.Equals("69"))
+            if (code.Equals("69"))
                 return DataObjectType.doSlCampaign;
-            if (arg2.Equals("70"))
+            if (code.Equals("70"))
                 return DataObjectType.doDistVehicle;
-            if (arg2.Equals("71"))
+            if (code.Equals("71"))
                 return DataObjectType.doDistRouting;
-            if (arg2.Equals("72"))
+            if (code.Equals("72"))
                 return DataObjectType.doDistOrder;
-            if (arg2.Equals("73"))
+            if (code.Equals("73"))
                 return DataObjectType.doCountry;
             // Code 74 matches the enum member named Bilgileri, which sits at position 74 between
             // Ülke_Bilgileri and Posta_Kodu_Bilgisi. The pairing comes only from that position.
-            if (arg2.Equals("74"))
+            if (code.Equals("74"))
                 return DataObjectType.doCity;
-            if (arg2.Equals("75"))
+            if (code.Equals("75"))
                 return DataObjectType.doPostCode;
-            if (arg2.Equals("76"))
+            if (code.Equals("76"))
                 return DataObjectType.doTown;
-            if (arg2.Equals("77"))
+            if (code.Equals("77"))
                 return DataObjectType.doDistrict;
-            if (arg2.Equals("78"))
+            if (code.Equals("78"))
                 return DataObjectType.doItemClsAsgn;
-            if (arg2.Equals("79"))
+            if (code.Equals("79"))
                 return DataObjectType.doStdCostPrd;
-            if (arg2.Equals("80"))
+            if (code.Equals("80"))
                 return DataObjectType.doItmStdCosts;
-            if (arg2.Equals("81"))
+            if (code.Equals("81"))
                 return DataObjectType.doWStStdCosts;
-            if (arg2.Equals("82"))
+            if (code.Equals("82"))
                 return DataObjectType.doEmpStdCosts;
-            if (arg2.Equals("83"))
+            if (code.Equals("83"))
                 return DataObjectType.doStdBOMCosts;
-            if (arg2.Equals("84"))
+            if (code.Equals("84"))
                 return DataObjectType.doExceptns;
             // Code 85 returns doSalesService. That is a different type from code 2, which returns
             // doPurchService. The matching enum members are Verilen_Hizmet_Kartı at 85 and
             // Alınan_Hizmet_Kartı at 2.
-            if (arg2.Equals("85"))
+            if (code.Equals("85"))
                 return DataObjectType.doSalesService;
-            if (arg2.Equals("86"))
+            if (code.Equals("86"))
                 return DataObjectType.doAddTax;
-            if (arg2.Equals("87"))
+            if (code.Equals("87"))
                 return DataObjectType.doPrdLine;
-            if (arg2.Equals("88"))
+            if (code.Equals("88"))
                 return DataObjectType.doDemandPegging;
-            if (arg2.Equals("89"))
+            if (code.Equals("89"))
                 return DataObjectType.doDateDiffInvoice;
-            if (arg2.Equals("90"))
+            if (code.Equals("90"))
                 return DataObjectType.doProject;
-            if (arg2.Equals("91"))
+            if (code.Equals("91"))
                 return DataObjectType.doRePayPlan;
-            if (arg2.Equals("92"))
+            if (code.Equals("92"))
                 return DataObjectType.doDistTemp;
-            if (arg2.Equals("93"))
+            if (code.Equals("93"))
                 return DataObjectType.doLocCodes;
-            if (arg2.Equals("94"))
+            if (code.Equals("94"))
                 return DataObjectType.doSalesConditionLine;
-            if (arg2.Equals("95"))
+            if (code.Equals("95"))
                 return DataObjectType.doSalesConditionGn;
-            if (arg2.Equals("96"))
+            if (code.Equals("96"))
                 return DataObjectType.doPurchConditionLine;
-            if (arg2.Equals("97"))
+            if (code.Equals("97"))
                 return DataObjectType.doPurchConditionGn;
-            if (arg2.Equals("98"))
+            if (code.Equals("98"))
                 return DataObjectType.doDemand;
-            if (arg2.Equals("99"))
+            if (code.Equals("99"))
                 return DataObjectType.doEximCredit;
             // The codes reach three digits here. Matching stays exact, so "100" is not caught by
             // the "10" check above. Code "0100" matches nothing and falls back to doMaterial.
-            if (arg2.Equals("100"))
+            if (code.Equals("100"))
                 return DataObjectType.doFreeZone;
-            if (arg2.Equals("101"))
+            if (code.Equals("101"))
                 return DataObjectType.doCustom;
-            if (arg2.Equals("102"))
+            if (code.Equals("102"))
                 return DataObjectType.doImportOpFiche;
-            if (arg2.Equals("103"))
+            if (code.Equals("103"))
                 return DataObjectType.doExportOpFiche;
-            if (arg2.Equals("104"))
+            if (code.Equals("104"))
                 return DataObjectType.doExTypedPurchInv;
-            if (arg2.Equals("105"))
+            if (code.Equals("105"))
                 return DataObjectType.doExTypedSalesInv;
-            if (arg2.Equals("106"))
+            if (code.Equals("106"))
                 return DataObjectType.doDIIB;
-            if (arg2.Equals("107"))
+            if (code.Equals("107"))
                 return DataObjectType.doMovementFiche;
-            if (arg2.Equals("108"))
+            if (code.Equals("108"))
                 return DataObjectType.doNationalizeFiche;
-            if (arg2.Equals("109"))
+            if (code.Equals("109"))
                 return DataObjectType.doEximDist;
-            if (arg2.Equals("110"))
+            if (code.Equals("110"))
                 return DataObjectType.doMark;
-            if (arg2.Equals("111"))
+            if (code.Equals("111"))
                 return DataObjectType.doDefField;
-            if (arg2.Equals("112"))
+            if (code.Equals("112"))
                 return DataObjectType.doDefFieldDef;
-            if (arg2.Equals("113"))
+            if (code.Equals("113"))
                 return DataObjectType.doMandField;
-            if (arg2.Equals("114"))
+            if (code.Equals("114"))
                 return DataObjectType.doCategList;
-            if (arg2.Equals("115"))
+            if (code.Equals("115"))
                 return DataObjectType.doRoleDef;
-            if (arg2.Equals("116"))
+            if (code.Equals("116"))
                 return DataObjectType.doWFlowCard;
-            if (arg2.Equals("117"))
+            if (code.Equals("117"))
                 return DataObjectType.doOccupation;
-            if (arg2.Equals("118"))
+            if (code.Equals("118"))
                 return DataObjectType.doGrpArp;
-            if (arg2.Equals("119"))
+            if (code.Equals("119"))
                 return DataObjectType.doCollatrlRoll;
-            if (arg2.Equals("120"))
+            if (code.Equals("120"))
                 return DataObjectType.doPurchOfOrder;
-            if (arg2.Equals("121"))
+            if (code.Equals("121"))
                 return DataObjectType.doPurchOffer;
-            if (arg2.Equals("122"))
+            if (code.Equals("122"))
                 return DataObjectType.doPurchOfCont;
-            if (arg2.Equals("123"))
+            if (code.Equals("123"))
                 return DataObjectType.doQProduction;
             // Code 124 returns doCustomer, while code 30 returns doAccountsRP. Settings that pick
             // a customer-like record depend on which of the two codes was stored.
-            if (arg2.Equals("124"))
+            if (code.Equals("124"))
                 return DataObjectType.doCustomer;
-            if (arg2.Equals("125"))
+            if (code.Equals("125"))
                 return DataObjectType.doSaleOfCateg;
-            if (arg2.Equals("126"))
+            if (code.Equals("126"))
                 return DataObjectType.doContact;
-            if (arg2.Equals("127"))
+            if (code.Equals("127"))
                 return DataObjectType.doBankCredit;
-            if (arg2.Equals("128"))
+            if (code.Equals("128"))
                 return DataObjectType.doCostDistFiche;
-            if (arg2.Equals("129"))
+            if (code.Equals("129"))
                 return DataObjectType.doCharSet;
-            if (arg2.Equals("130"))
+            if (code.Equals("130"))
                 return DataObjectType.doVariant;
-            if (arg2.Equals("131"))
+            if (code.Equals("131"))
                 return DataObjectType.doEntegCode;
-            if (arg2.Equals("132"))
+            if (code.Equals("132"))
                 return DataObjectType.doEngChange;
-            if (arg2.Equals("133"))
+            if (code.Equals("133"))
                 return DataObjectType.doQCCAsgn;
-            if (arg2.Equals("134"))
+            if (code.Equals("134"))
                 return DataObjectType.doFAZFiche;
-            if (arg2.Equals("135"))
+            if (code.Equals("135"))
                 return DataObjectType.doSalesOffer;
-            if (arg2.Equals("136"))
+            if (code.Equals("136"))
                 return DataObjectType.doSalesCont;
-            if (arg2.Equals("137"))
+            if (code.Equals("137"))
                 return DataObjectType.doSalesProvDistFc;
-            if (arg2.Equals("138"))
+            if (code.Equals("138"))
                 return DataObjectType.doStopcause;
-            if (arg2.Equals("139"))
+            if (code.Equals("139"))
                 return DataObjectType.doSalesOpportunity;
             // "140" is the highest code handled. Its enum partner, Satış_Faaliyetleri, is the last
             // member of LgDataType. Any new kind added to the enum needs a new check after this
             // one, using the next code, "141".
-            if (arg2.Equals("140"))
+            if (code.Equals("140"))
                 return DataObjectType.doSalesActivity;
             // This is the fallback for every string not matched above, so it returns the same
             // value as code "0". For example, "", "abc", "-1", "141" and " 0" all come back as
