@@ -90,7 +90,7 @@ namespace BelvaVik
                             }
                             
 
-                            return myTablo.GetXml().ToString();
+                            return myTablo.GetXml();
                         }
                         else if (DataType.Equals("json"))
                         {
